@@ -34,8 +34,9 @@ namespace Android.App
 		public static Activity Top;
 
 		internal View content;
+		LayoutInflater inflater;
 
-		public LayoutInflater LayoutInflater => new LayoutInflater(this);
+		public LayoutInflater LayoutInflater => inflater ??= new LayoutInflater(this);
 		public FragmentManager FragmentManager => new FragmentManager { activity = this };
 		public string Screen => string.Join("\n", content.Lines());
 
