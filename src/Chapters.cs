@@ -68,17 +68,22 @@ namespace com.lorvonor
 
 
        
-        /// <summary>
-        /// async void: the caller in OnCreateView returns before the feed loads, so its catch never
-        /// sees download or parse failures raised after the first await.
-        /// </summary>
         private async void visualiseView(View layout)
         {
 
             TextView histotyTitle = layout.FindViewById<TextView>(Resource.Id.lblSelectedLanguage);
             histotyTitle.Text = selectedLanguageTitle;
 
-            await getDataFromXML();
+            try
+            {
+                await getDataFromXML();
+            }
+            catch (Exception)
+            {
+                AlertLoading.Dismiss();
+                Toast.MakeText(Activity, "there seems to be a problem with your internet connection", ToastLength.Long)
+                    .Show();
+            }
 
             ListView listView = layout.FindViewById<ListView>(Resource.Id.allsurah_ListView);
             listView.Adapter = new chapters_Adapter(Activity, dataList);
@@ -138,12 +143,12 @@ namespace com.lorvonor
                 return true;
             });
             // Always true once the task completes; a failure inside the task throws at the await
-            // instead, leaving the loading dialog showing.
+            // instead, to the catch in visualiseView.
             if (allSuccessful) {
 
                 if (AlertLoading.IsShowing)
                 {
-                    AlertLoading.Hide();
+                    AlertLoading.Dismiss();
                 }
             }
 
@@ -155,22 +160,18 @@ namespace com.lorvonor
         /// </summary>
         static ObservableCollection<SurahCustomClass> dataList = new ObservableCollection<SurahCustomClass>();
 
-        /// <summary>
-        /// Static and never reset, so a failed or non-success download returns the previous feed's
-        /// items again.
-        /// </summary>
         static List<SurahCustomClass> data = null;
 
         public static async Task<ObservableCollection<SurahCustomClass>> LoadDataForLanguages(string downloadUri)
         {
             HttpResponseMessage response = null;
 
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
 
             Uri uri = new Uri(downloadUri, UriKind.Absolute);
 
             ObservableCollection<SurahCustomClass> values = new ObservableCollection<SurahCustomClass>();
-
+            data = null;
 
             response = await httpClient.GetAsync(uri);
             using (response)

@@ -63,12 +63,12 @@ public class AppTests
     }
 
     [Fact]
-    public async Task LoadDataForLanguagesFillsEachFieldAndKeepsTheChaptersOnAFailedAnswer()
+    public async Task LoadDataForLanguagesFillsEachFieldAndGivesNoChaptersOnAFailedAnswer()
     {
         var chapter = (await Chapters.LoadDataForLanguages(Feed))[1];
         Assert.Equal(new[] { "2", "Al-Baqarah", "video/2.mp4", "image/2.png", "The Cow", "The longest chapter.", "286", "Medinan" },
             new[] { chapter.ID, chapter.Title, chapter.VideoURL, chapter.TransparentImageURL, chapter.ShortDesc, chapter.LongDesc, chapter.Verses, chapter.RevelationEra });
 
-        Assert.Equal(2, (await Chapters.LoadDataForLanguages(Feed.Replace("English", "Missing"))).Count);
+        Assert.Empty(await Chapters.LoadDataForLanguages(Feed.Replace("English", "Missing")));
     }
 }

@@ -77,7 +77,7 @@ namespace Android.App
 		public bool IsShowing;
 		public void SetTitle(string title) { }
 		public void Show() => IsShowing = true;
-		public void Hide() => IsShowing = false;
+		public void Dismiss() => IsShowing = false;
 
 		public class Builder
 		{
