@@ -160,8 +160,6 @@ namespace com.lorvonor
         /// </summary>
         static ObservableCollection<SurahCustomClass> dataList = new ObservableCollection<SurahCustomClass>();
 
-        static List<SurahCustomClass> data = null;
-
         public static async Task<ObservableCollection<SurahCustomClass>> LoadDataForLanguages(string downloadUri)
         {
             HttpResponseMessage response = null;
@@ -171,7 +169,7 @@ namespace com.lorvonor
             Uri uri = new Uri(downloadUri, UriKind.Absolute);
 
             ObservableCollection<SurahCustomClass> values = new ObservableCollection<SurahCustomClass>();
-            data = null;
+            List<SurahCustomClass> data = null;
 
             response = await httpClient.GetAsync(uri);
             using (response)
@@ -205,7 +203,7 @@ namespace com.lorvonor
             if (data != null)
             {
                 // Copies each parsed item into a fresh object so the returned collection never
-                // shares instances with the static list.
+                // shares instances with the parsed list.
                 foreach (SurahCustomClass list in data)
                 {
 
