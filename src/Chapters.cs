@@ -20,7 +20,6 @@ using System.Diagnostics;
 using Android.Graphics;
 using Android.Util;
 using Android.Provider;
-using Android.Runtime;
 
 
 using System.Linq.Expressions;
@@ -57,7 +56,7 @@ namespace com.lorvonor
 
                 visualiseView(layout);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 Toast.MakeText(Activity, "there seems to be a problem with your internet connection", ToastLength.Long)
                     .Show();
