@@ -70,8 +70,8 @@ namespace com.lorvonor
         private async void visualiseView(View layout)
         {
 
-            TextView histotyTitle = layout.FindViewById<TextView>(Resource.Id.lblSelectedLanguage);
-            histotyTitle.Text = selectedLanguageTitle;
+            TextView languageTitle = layout.FindViewById<TextView>(Resource.Id.lblSelectedLanguage);
+            languageTitle.Text = selectedLanguageTitle;
 
             try
             {
