@@ -203,18 +203,18 @@ namespace com.lorvonor
             {
                 // Copies each parsed item into a fresh object so the returned collection never
                 // shares instances with the parsed list.
-                foreach (SurahCustomClass list in data)
+                foreach (SurahCustomClass surah in data)
                 {
 
                     SurahCustomClass dataListItem = new SurahCustomClass();
-                    dataListItem.ID = list.ID;
-                    dataListItem.Title = list.Title;
-                    dataListItem.VideoURL = list.VideoURL;
-                    dataListItem.ShortDesc= list.ShortDesc;
-                    dataListItem.LongDesc = list.LongDesc;
-                    dataListItem.RevelationEra = list.RevelationEra;
-                    dataListItem.Verses = list.Verses;
-                    dataListItem.TransparentImageURL = list.TransparentImageURL;
+                    dataListItem.ID = surah.ID;
+                    dataListItem.Title = surah.Title;
+                    dataListItem.VideoURL = surah.VideoURL;
+                    dataListItem.ShortDesc= surah.ShortDesc;
+                    dataListItem.LongDesc = surah.LongDesc;
+                    dataListItem.RevelationEra = surah.RevelationEra;
+                    dataListItem.Verses = surah.Verses;
+                    dataListItem.TransparentImageURL = surah.TransparentImageURL;
                     values.Add(dataListItem);
                 }
             }
