@@ -127,15 +127,13 @@ namespace com.lorvonor
 
         async Task getDataFromXML()
         {
-            var completeURLforOnlineXML = VideoFeedURL;
-
             // The download and parse run on a thread-pool thread, so dataList is assigned there;
             // the dialog is hidden after the await, back on the calling context.
             var allSuccessful = await Task.Run(async () =>
             {
                 
 
-                dataList = await LoadDataForLanguages(completeURLforOnlineXML);
+                dataList = await LoadDataForLanguages(VideoFeedURL);
 
                 
 
